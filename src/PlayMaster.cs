@@ -1,4 +1,5 @@
 using UnityEngine;
+using static CarUpgrade;
 
 public class PlayMaster : MonoBehaviour
 {
