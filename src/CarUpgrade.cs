@@ -49,6 +49,19 @@ public class CarUpgrade : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // An empty saved lock array means first launch, so the inspector locks are saved; a saved
+        // one of the same length replaces them.
+        for (int c = 0; c < car.Length; c++)
+        {
+            if (PlayerPrefsX.GetBoolArray("CarUPLock." + c.ToString()).Length == 0)
+            {
+                PlayerPrefsX.SetBoolArray("CarUPLock." + c.ToString(), car[c].Lock);
+            }
+            else if (PlayerPrefsX.GetBoolArray("CarUPLock." + c.ToString()).Length == car[c].Lock.Length)
+            {
+                PlayerPrefsX.GetBoolArray("CarUPLock." + c.ToString()).CopyTo(car[c].Lock, 0);
+            }
+        }
         // A missing key reads as 0, so a new car starts on the Stock package.
         carID = PlayerPrefs.GetInt("CurrentCarIndex");
         LockIndex = PlayerPrefs.GetInt("LockIndex."+ carID.ToString());
@@ -171,8 +184,7 @@ public class CarUpgrade : MonoBehaviour
     /// </summary>
     public void BackPackage()
     {
-        // Reads the saved lock array, so "CarUPLock.<carID>" must already hold at least
-        // LockIndex+1 entries or this index throws.
+        // Reads the saved lock array, which Start has saved for every car.
         if (!PlayerPrefsX.GetBoolArray("CarUPLock." + carID.ToString())[LockIndex])
         {
             PlayerPrefs.SetInt("LockIndex." + carID.ToString(), LockIndex);
