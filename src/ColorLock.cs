@@ -93,13 +93,16 @@ public class ColorLock : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes all three in-memory lock arrays, so unlock flags must be changed on the arrays before
-    /// this is called.
+    /// Writes all three in-memory lock arrays and selections, so unlock flags and indices must be
+    /// changed on the fields before this is called.
     /// </summary>
     public void SetColorLock()
     {
         PlayerPrefsX.SetBoolArray("WheelColorLock." + carID.ToString(), WheelLock);
         PlayerPrefsX.SetBoolArray("CarColorLock." + carID.ToString(), CarLock);
         PlayerPrefsX.SetBoolArray("SmokeColorLock." + carID.ToString(), SmokeLock);
+        PlayerPrefs.SetInt("CarColorLockIndex." + carID.ToString(), CarLockIndex);
+        PlayerPrefs.SetInt("WheelColorLockIndex." + carID.ToString(), WheelLockIndex);
+        PlayerPrefs.SetInt("SmokeColorLockIndex." + carID.ToString(), SmokeLockIndex);
     }
 }
