@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj)
         {
-            if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; return; }
             var go = (GameObject)obj;
             foreach (var child in go.transform.children.ToArray()) DestroyObject(child.gameObject);
             go.transform.parent = null;
