@@ -15,9 +15,10 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
-    const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
     static Dictionary<string, string> screen = new Dictionary<string, string>();
     static float spread = 300;
+    /// <summary>The button that sends each tap, where the scene wires one.</summary>
+    public static readonly Dictionary<string, Button> wired = new Dictionary<string, Button>();
 
     public static void Start()
     {
@@ -89,7 +90,7 @@ public static class Host
         Input.touches = new Touch[0];
     }
 
-    /// <summary>A tap on the widget wired to Type.Method; refused while the scene's EventSystem is off.</summary>
+    /// <summary>A tap on the widget wired to Type.Method; refused while the scene's EventSystem or its button is off.</summary>
     static void Tap(string[] w)
     {
         int dot = w[0].LastIndexOf('.');
@@ -98,6 +99,11 @@ public static class Host
         if (events != null && !events.activeSelf)
         {
             Console.WriteLine("taps are off");
+            return;
+        }
+        if (wired.TryGetValue(string.Join(" ", w), out var button) && !button.interactable)
+        {
+            Console.WriteLine("not interactable");
             return;
         }
         var target = Find(w[0].Substring(0, dot)) ?? throw new ArgumentException("no " + w[0].Substring(0, dot) + " in this scene");
@@ -124,7 +130,8 @@ public static class Host
     static MemberInfo Member(object target, string name)
     {
         var type = target as Type ?? target.GetType();
-        return (MemberInfo)type.GetField(name, Members) ?? type.GetProperty(name, Members)
+        var flags = target is Type ? BindingFlags.Public | BindingFlags.Static : BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        return (MemberInfo)type.GetField(name, flags) ?? type.GetProperty(name, flags)
             ?? throw new ArgumentException("no member " + name);
     }
 

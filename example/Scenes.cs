@@ -15,6 +15,7 @@ public static class Scenes
 
     public static void Build(int index)
     {
+        Host.wired.Clear();
         if (index == 0) Garage();
         else Track(index);
     }
@@ -28,6 +29,11 @@ public static class Scenes
     }
 
     static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component, new() => Obj(name, parent, active).AddComponent<T>();
+
+    static void Wire(Button button, params string[] taps)
+    {
+        foreach (var tap in taps) Host.wired[tap] = button;
+    }
 
     static T[] Many<T>(string name, Transform parent, int count) where T : Component, new() =>
         Enumerable.Range(0, count).Select(i => Add<T>(name + i, parent)).ToArray();
@@ -70,6 +76,7 @@ public static class Scenes
         maps.lockedObj = Enumerable.Range(0, 8).Select(i => Obj("MapLock" + i, mapPanel, i > 0)).ToArray();
         maps.mapButton = Many<Button>("Map", mapPanel, 8);
         for (int i = 1; i < 8; i++) maps.mapButton[i].interactable = false;
+        for (int i = 0; i < 8; i++) Wire(maps.mapButton[i], "MapSelectMenu.PlayMap " + (i + 1));
         maps.loadingScreen = Obj("LoadingScreen", canvas, false);
         maps.slide = Add<Slider>("LoadingSlider", maps.loadingScreen.transform);
 
@@ -107,6 +114,9 @@ public static class Scenes
         buy.play = Add<Button>("Play", main);
         buy.upgrade = Add<Button>("UpgradeButton", main);
         buy.custom = Add<Button>("CustomButton", main);
+        Wire(buy.play, "MenuControl.OpenMapSelect");
+        Wire(buy.upgrade, "MenuControl.OpenUpgrade", "CarUpgrade.UpEnterBut");
+        Wire(buy.custom, "Customization.OpenCustomization");
         buy.CarSelectMenu = carSelect;
         buy.MainMenu = main.gameObject;
         buy.MainMenuSpec = spec.gameObject;

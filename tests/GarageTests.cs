@@ -75,6 +75,8 @@ public class GarageTests : GameTest
         Assert.Equal("220 KM/H", Get<CarUpgrade>().MaintopSpeed.text);
         Assert.True(buy.MainMenuSpec.activeSelf);
         Assert.False(buy.play.interactable || buy.upgrade.interactable || buy.custom.interactable);
+        Run("MenuControl.OpenUpgrade");
+        Assert.False(Obj("Upgrade").activeSelf);
         Run("CarSelectAndBuy.NextCar", "CarSelectAndBuy.NextCar");
         Assert.Equal("Car 3/3", buy.carText.text);
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentCarIndex"));
@@ -229,6 +231,8 @@ public class GarageTests : GameTest
         var maps = Get<MapSelectMenu>();
         Assert.True(maps.lockedObj[1].activeSelf);
         Assert.False(maps.mapButton[1].interactable);
+        Run("MapSelectMenu.PlayMap 2");
+        Assert.False(maps.loadingScreen.activeSelf);
         Run("MapSelectMenu.BuyMap 1");
         Assert.True(maps.lockedMap[1]);
         Run("PlayerPref.Hack", "MapSelectMenu.BuyMap 1");
