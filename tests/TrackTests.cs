@@ -24,7 +24,7 @@ public class TrackTests : GameTest
         Assert.Equal(430 * 110 / 40f, rcc.brakeTorque);
         Assert.Equal(1240, car.GetComponent<Rigidbody>().mass);
         Assert.False(rcc.lowBeamHeadLightsOn || rcc.highBeamHeadLightsOn);
-        Run("finishPoint.NotWatchAdd");
+        Run("finishPoint.NotWatchAdd", "PlayerPref.Hack", "MapSelectMenu.BuyMap 4");
         Drive(5);
         rcc = Get<PlayMaster>().rcc;
         Assert.True(rcc.lowBeamHeadLightsOn && rcc.highBeamHeadLightsOn);
@@ -133,6 +133,10 @@ public class TrackTests : GameTest
         Assert.Equal(4, PlayerPrefs.GetInt("MaxSavedMultiple"));
         Assert.Equal(5000, PlayerPrefs.GetInt("MaxSavedDriftPoint"));
         Assert.Equal(new[] { "leaderboard_max_multiple 4", "leaderboard_max_drift 5000" }, Social.reports);
+        Restart();
+        Drive();
+        Run("set DriftCountAndTime.savedDP 5000", "set DriftCountAndTime.maxMultiple 4", "finish");
+        Assert.Equal(2, Social.reports.Count);
         Run("finishPoint.NotWatchAdd");
         Assert.Equal("1040", Get<PlayerPref>().Cash[0].text);
         Assert.Equal("104", Get<PlayerPref>().Gold[0].text);
@@ -168,6 +172,7 @@ public class TrackTests : GameTest
         Run("set RCC_CarControllerV3.transform.position 10,2,70", "set RCC_CarControllerV3.transform.eulerAngles 0,30,0");
         var map = Get<MiniMap>().transform;
         Assert.Equal("(10, 100, 70)", map.position.ToString());
+        Assert.Equal(30, map.eulerAngles.y, 3);
         var up = map.rotation * new Vector3(0, 1, 0);
         Assert.Equal(0.5f, up.x, 3);
         Assert.Equal(0.866f, up.z, 3);
@@ -181,7 +186,7 @@ public class TrackTests : GameTest
         Run("wait 0.2");
         Assert.DoesNotContain(Engine.objects, o => o.name == "Debris");
         Assert.Null(Obj("Cone").transform.parent);
-        Run("finishPoint.NotWatchAdd");
+        Run("finishPoint.NotWatchAdd", "PlayerPref.Hack", "MapSelectMenu.BuyMap 1");
         Drive(2);
         Run("set TimedObjectDestructor.m_DetachChildren false", "wait 2");
         Assert.DoesNotContain(Engine.objects, o => o.name == "Cone");

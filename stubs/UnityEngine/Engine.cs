@@ -65,10 +65,11 @@ namespace UnityEngine
             for (int n = (int)Math.Round(seconds / step); n > 0; n--) Step();
         }
 
-        /// <summary>Quits the application: every behaviour gets OnApplicationQuit.</summary>
+        /// <summary>Quits the application: every behaviour gets OnApplicationQuit, then PlayerPrefs are saved.</summary>
         public static void Quit()
         {
             foreach (var b in Behaviours()) Call(b, "OnApplicationQuit", null);
+            PlayerPrefs.Save();
         }
 
         /// <summary>Takes an object and its children out of the scene, as a prefab to instantiate.</summary>

@@ -56,6 +56,9 @@ namespace UnityEngine
                 double m02 = 2 * (x * z + w * y), m12 = 2 * (y * z - w * x), m22 = 1 - 2 * (x * x + y * y);
                 double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
                 double ex = Math.Asin(Math.Clamp(-m12, -1, 1)), ey = Math.Atan2(m02, m22), ez = Math.Atan2(m10, m11);
+                // At ±90° pitch, heading and roll turn about the same axis: the whole turn goes into y.
+                if (Math.Abs(m12) > 1 - 1e-6)
+                    (ex, ey, ez) = (-Math.Sign(m12) * Math.PI / 2, Math.Atan2(-m12 * 2 * (x * y - w * z), 1 - 2 * (y * y + z * z)), 0);
                 return new Vector3(Deg(ex), Deg(ey), Deg(ez));
             }
         }
