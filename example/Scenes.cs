@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityStandardAssets.Utility;
 using static CarUpgrade;
@@ -130,6 +131,9 @@ public static class Scenes
         up.YetersizText = Add<Text>("Yetersiz", upgradePanel);
         up.packageName = Add<Text>("PackageName", upgradePanel);
         up.package = Many<Toggle>("Package", upgradePanel, 5);
+        up.package[0].isOn = true;
+        var handlers = new UnityAction<bool>[] { up.Stock, up.Turbo, up.Racing, up.Drift, up.Ultimate };
+        for (int i = 0; i < 5; i++) up.package[i].onValueChanged.AddListener(handlers[i]);
         var stat = new[] { "TopSpeed", "Power", "Torque", "Weight" };
         var t = stat.Select(n => Add<Text>(n, upgradePanel)).ToArray();
         var s = stat.Select(n => Add<Slider>(n + "Slider", upgradePanel)).ToArray();

@@ -32,7 +32,7 @@ public class CarSelectMenu : MonoBehaviour {
             y += 5;
         }
 
-        if (y > 0 && y < yLimit)
+        if (y >= 0 && y <= yLimit)
         {
             cars.GetComponent<RectTransform>().localPosition = new Vector3(0, y, 0);
         }

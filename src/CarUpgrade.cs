@@ -66,17 +66,17 @@ public class CarUpgrade : MonoBehaviour
         carID = PlayerPrefs.GetInt("CurrentCarIndex");
         LockIndex = PlayerPrefs.GetInt("LockIndex."+ carID.ToString());
         packageLength = package.Length;
-        // Exactly one toggle, the saved package, is switched on; a saved index past the toggle
-        // count leaves all of them off.
+        // Exactly one toggle, the saved package, is switched on, without firing the handlers that
+        // would overwrite LockIndex; a saved index past the toggle count leaves all of them off.
         for (int i = 0; i < packageLength; i++)
         {
             if (LockIndex == i)
             {
-                package[i].isOn = true;
+                package[i].SetIsOnWithoutNotify(true);
             }
             else
             {
-                package[i].isOn = false;
+                package[i].SetIsOnWithoutNotify(false);
             }
         }
 
@@ -193,8 +193,8 @@ public class CarUpgrade : MonoBehaviour
     
 
     /// <summary>
-    /// Does the same load as Start, for re-entering the screen without reloading the scene; the
-    /// lock overlay is not reset here.
+    /// Does the same load as Start, for re-entering the screen without reloading the scene, and
+    /// hides the lock overlay that a locked preview left.
     /// </summary>
     public void UpEnterBut()
     {
@@ -205,11 +205,11 @@ public class CarUpgrade : MonoBehaviour
         {
             if (LockIndex == i)
             {
-                package[i].isOn = true;
+                package[i].SetIsOnWithoutNotify(true);
             }
             else
             {
-                package[i].isOn = false;
+                package[i].SetIsOnWithoutNotify(false);
             }
         }
 
@@ -278,6 +278,7 @@ public class CarUpgrade : MonoBehaviour
             weightS.value = car[carID].Ultimate[3];
             packageName.text = "ULTIMATE";
         }
+        LockObj.SetActive(false);
     }
 
 

@@ -334,6 +334,8 @@ public class Customization : MonoBehaviour
         wheelSmokeSys.Play();
         wheelSmokeLeftSys.Play();
         wheelSmokeRightSys.Play();
+        CarColorPanel.SetActive(false);
+        WheelColorPanel.SetActive(false);
         SmokeColorPanel.SetActive(true);
         wheelSpin = true;
         WheelBuyBtn.SetActive(false);

@@ -116,6 +116,7 @@ public class DriftCountAndTime : MonoBehaviour
                 }
                 lastDrift = true;
                 wait = false;
+                waitTime = 3;
                 multipleText.text = "Multiple : " + multiple.ToString() + "x";
                 pointText.text = driftPoint.ToString();
             }
@@ -141,6 +142,7 @@ public class DriftCountAndTime : MonoBehaviour
                              FindObjectOfType<GPGSManager>().Drift250kAch();
                         }
                         savedDT += driftTime;
+                        driftTime = 0;
                         topCount.text = "TDP : " + savedDP;
                         driftUIObj.SetActive(false);
                         driftPoint = 0;

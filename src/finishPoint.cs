@@ -71,7 +71,7 @@ public class finishPoint : MonoBehaviour
             // * 4 = 400 coins. The gold reward equals the max multiplier.
             float earnedCoin = (drift.savedDP / 500) * drift.maxMultiple;
             EarnedCash.text = Mathf.RoundToInt(earnedCoin).ToString();
-            EarnedGold.text = drift.maxMultiple.ToString();
+            EarnedGold.text = Mathf.RoundToInt(drift.maxMultiple).ToString();
 
 
         }

@@ -170,7 +170,12 @@ public class GarageTests : GameTest
         Assert.Equal("TURBO", up.packageName.text);
         Assert.True(up.package[1].isOn);
         Assert.Equal("215 KM/H", up.topSpeed.text);
-        Run("CarUpgrade.Racing true", "CarUpgrade.OpenPackage", "CarUpgrade.Turbo true");
+        Run("CarUpgrade.Racing true", "CarUpgrade.OpenPackage", "CarUpgrade.Drift true", "CarUpgrade.BackPackage", "CarUpgrade.UpEnterBut");
+        Assert.Equal("RACING", up.packageName.text);
+        Assert.True(up.package[2].isOn);
+        Assert.False(up.LockObj.activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("LockIndex.0"));
+        Run("CarUpgrade.Turbo true");
         Assert.False(up.LockObj.activeSelf);
         Assert.Equal(new[] { false, false, false, true, true }, PlayerPrefsX.GetBoolArray("CarUPLock.0"));
         Assert.Equal(1, PlayerPrefs.GetInt("LockIndex.0"));
@@ -207,7 +212,8 @@ public class GarageTests : GameTest
     public void CustomizationRefusesWhatCashCannotPayAndSpinsWheelsForSmoke()
     {
         var custom = Get<Customization>();
-        Run("Customization.OpenParticlePanel", "Customization.SetSmokeColor 3", "Customization.SmokeColorBuy");
+        Run("Customization.OpenCustomization", "Customization.OpenParticlePanel", "Customization.SetSmokeColor 3", "Customization.SmokeColorBuy");
+        Assert.False(custom.CarColorPanel.activeSelf);
         Assert.Equal("Yetersiz Coin", custom.yetersiz[0].text);
         Assert.True(custom.SmokeBuyBtn.activeSelf);
         Assert.Equal(0, custom.wheelSmokeLeftSys.main.startColor.r);
