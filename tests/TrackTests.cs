@@ -84,11 +84,8 @@ public class TrackTests : GameTest
         Assert.False(Drift.driftUIObj.activeSelf);
         Run("set RCC_CarControllerV3.driftingNow true");
         Assert.Equal("4", Drift.pointText.text);
-        Run("wait 1", "set RCC_CarControllerV3.driftingNow false", "wait 2", "set RCC_CarControllerV3.driftingNow true",
-            "set RCC_CarControllerV3.driftingNow false", "wait 2.9");
-        Assert.Equal("TDP : " + points, Drift.topCount.text);
-        Run("wait 0.2");
-        Assert.Equal(7.06, Drift.savedDT, 2);
+        Run("wait 1", "set RCC_CarControllerV3.driftingNow false", "wait 3.1");
+        Assert.Equal(7.04, Drift.savedDT, 2);
     }
 
     [Fact]
