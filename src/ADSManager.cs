@@ -69,7 +69,7 @@ public class ADSManager : MonoBehaviour {
 	{
 		ShowOptions options = new ShowOptions ()
 		{
-			resultCallback=RGFSR
+			resultCallback=RewardedGameFinishShowResult
 		};
 		Advertisement.Show ("rewardedVideo", options);
 
@@ -77,7 +77,7 @@ public class ADSManager : MonoBehaviour {
 	/// <summary>
 	/// Every result other than Finished, including Skipped and Failed, goes to NotWatchAdd.
 	/// </summary>
-	void RGFSR(ShowResult obj)
+	void RewardedGameFinishShowResult(ShowResult obj)
 	{
 		if(obj==ShowResult.Finished)
 		{
