@@ -26,10 +26,10 @@ public class Customization : MonoBehaviour
     /// Car index cached from PlayerPrefs by most public methods. CloseCustomization and FixedUpdate
     /// read it without refreshing it, so they act on whichever car was last loaded.
     /// </summary>
-    int i;
-    int CarIndex;
-    int WheelIndex;
-    int SmokeIndex;
+    int carID;
+    int CarColorIndex;
+    int WheelColorIndex;
+    int SmokeColorIndex;
     public ParticleSystem wheelSmokeLeftSys, wheelSmokeRightSys, wheelSmokeSys;
     public Transform wheelSmokeLeft, wheelSmokeRight;
     public Transform[] WheelLeft, WheelRight;
@@ -56,14 +56,14 @@ public class Customization : MonoBehaviour
     /// </summary>
     public void SetCarColor(int colorIndex)
     {
-        CarIndex = colorIndex;
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
+        CarColorIndex = colorIndex;
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
 
 
-        if (colorLock[i].CarLock[CarIndex] == false)
+        if (colorLock[carID].CarLock[CarColorIndex] == false)
         {
-            CarColor[i].color = color[CarIndex];
-            colorLock[i].SetCarLockIndex(CarIndex);
+            CarColor[carID].color = color[CarColorIndex];
+            colorLock[carID].SetCarLockIndex(CarColorIndex);
             CarBuyBtn.SetActive(false);
             int k;
             for (k = 0; k < CoinText.Length; k++)
@@ -78,33 +78,33 @@ public class Customization : MonoBehaviour
             CarBuyBtn.SetActive(true);
             for (int l = 0; l < CoinText.Length; l++)
             {
-                CoinText[l].text = colorLock[i].CarPrice[CarIndex].ToString();
+                CoinText[l].text = colorLock[carID].CarPrice[CarColorIndex].ToString();
             }
-            CarColor[i].color = color[CarIndex];
+            CarColor[carID].color = color[CarColorIndex];
         }
     }
     /// <summary>
     /// Buys the colour last previewed by SetCarColor, so that method must run first to set
-    /// CarIndex. A price of zero always succeeds. The coin balance cannot go negative because the
-    /// price is checked against it first.
+    /// CarColorIndex. A price of zero always succeeds. The coin balance cannot go negative because
+    /// the price is checked against it first.
     /// </summary>
     public void CarColorBuy()
     {
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
         
         int currentCoin = PlayerPrefs.GetInt("_coin");
         
-        int currentPrice = colorLock[i].CarPrice[CarIndex];
+        int currentPrice = colorLock[carID].CarPrice[CarColorIndex];
         
         if (currentPrice <= currentCoin)
         {
             int lastCoin = currentCoin - currentPrice;
             PlayerPrefs.SetInt("_coin", lastCoin);
-            colorLock[i].CarLock[CarIndex] = false;
+            colorLock[carID].CarLock[CarColorIndex] = false;
             // The selection field is set directly here rather than through SetCarLockIndex, and
             // SetColorLock then persists the locks and the selection.
-            colorLock[i].CarLockIndex = CarIndex;
-            colorLock[i].SetColorLock();
+            colorLock[carID].CarLockIndex = CarColorIndex;
+            colorLock[carID].SetColorLock();
             CarBuyBtn.SetActive(false);
         }
         else
@@ -121,12 +121,12 @@ public class Customization : MonoBehaviour
     /// </summary>
     public void SetWheelColor(int colorIndex)
     {
-        WheelIndex = colorIndex;
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
-        if (colorLock[i].WheelLock[WheelIndex] == false)
+        WheelColorIndex = colorIndex;
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
+        if (colorLock[carID].WheelLock[WheelColorIndex] == false)
         {
-            WheelColor[i].color = color[WheelIndex];
-            colorLock[i].SetWheelLockIndex(WheelIndex);
+            WheelColor[carID].color = color[WheelColorIndex];
+            colorLock[carID].SetWheelLockIndex(WheelColorIndex);
             WheelBuyBtn.SetActive(false);
             int k;
             for (k = 0; k < CoinText.Length; k++)
@@ -139,9 +139,9 @@ public class Customization : MonoBehaviour
             WheelBuyBtn.SetActive(true);
             for (int l = 0; l < CoinText.Length; l++)
             {
-                CoinText[l].text = colorLock[i].WheelPrice[WheelIndex].ToString();
+                CoinText[l].text = colorLock[carID].WheelPrice[WheelColorIndex].ToString();
             }
-            WheelColor[i].color = color[WheelIndex];
+            WheelColor[carID].color = color[WheelColorIndex];
         }
     }
     /// <summary>
@@ -151,18 +151,18 @@ public class Customization : MonoBehaviour
     /// </summary>
     public void SetSmokeColor(int colorIndex)
     {
-        SmokeIndex = colorIndex;
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
-        if (colorLock[i].SmokeLock[SmokeIndex] == false)
+        SmokeColorIndex = colorIndex;
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
+        if (colorLock[carID].SmokeLock[SmokeColorIndex] == false)
         {
             var col = wheelSmokeSys.main;
             var col1 = wheelSmokeLeftSys.main;
             var col2 = wheelSmokeRightSys.main;
-            col.startColor = color[SmokeIndex];
-            col1.startColor = color[SmokeIndex];
-            col2.startColor = color[SmokeIndex];
+            col.startColor = color[SmokeColorIndex];
+            col1.startColor = color[SmokeColorIndex];
+            col2.startColor = color[SmokeColorIndex];
 
-            colorLock[i].SetSmokeLockIndex(SmokeIndex);
+            colorLock[carID].SetSmokeLockIndex(SmokeColorIndex);
             SmokeBuyBtn.SetActive(false);
             int k;
             for (k = 0; k < CoinText.Length; k++)
@@ -175,34 +175,34 @@ public class Customization : MonoBehaviour
             SmokeBuyBtn.SetActive(true);
             for (int l = 0; l < CoinText.Length; l++)
             {
-                CoinText[l].text = colorLock[i].SmokePrice[SmokeIndex].ToString();
+                CoinText[l].text = colorLock[carID].SmokePrice[SmokeColorIndex].ToString();
             }
             var col = wheelSmokeSys.main;
             var col1 = wheelSmokeLeftSys.main;
             var col2 = wheelSmokeRightSys.main;
-            col.startColor = color[SmokeIndex];
-            col1.startColor = color[SmokeIndex];
-            col2.startColor = color[SmokeIndex];
+            col.startColor = color[SmokeColorIndex];
+            col1.startColor = color[SmokeColorIndex];
+            col2.startColor = color[SmokeColorIndex];
         }
     }
     /// <summary>
-    /// Works like CarColorBuy, but for WheelIndex, which is set by SetWheelColor.
+    /// Works like CarColorBuy, but for WheelColorIndex, which is set by SetWheelColor.
     /// </summary>
     public void WheelColorBuy()
     {
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
         
         int currentCoin = PlayerPrefs.GetInt("_coin");
         
-        int currentPrice = colorLock[i].WheelPrice[WheelIndex];
+        int currentPrice = colorLock[carID].WheelPrice[WheelColorIndex];
         
         if (currentPrice <= currentCoin)
         {
             int lastCoin = currentCoin - currentPrice;
             PlayerPrefs.SetInt("_coin", lastCoin);
-            colorLock[i].WheelLock[WheelIndex] = false;
-            colorLock[i].WheelLockIndex = WheelIndex;
-            colorLock[i].SetColorLock();
+            colorLock[carID].WheelLock[WheelColorIndex] = false;
+            colorLock[carID].WheelLockIndex = WheelColorIndex;
+            colorLock[carID].SetColorLock();
             WheelBuyBtn.SetActive(false);
         }
         else
@@ -214,26 +214,26 @@ public class Customization : MonoBehaviour
         }
     }
     /// <summary>
-    /// Works like CarColorBuy, but for SmokeIndex. Only wheelSmokeSys is recoloured here, because
-    /// the left and right systems already show the previewed colour from SetSmokeColor.
+    /// Works like CarColorBuy, but for SmokeColorIndex. Only wheelSmokeSys is recoloured here,
+    /// because the left and right systems already show the previewed colour from SetSmokeColor.
     /// </summary>
     public void SmokeColorBuy()
     {
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
 
         int currentCoin = PlayerPrefs.GetInt("_coin");
 
-        int currentPrice = colorLock[i].SmokePrice[SmokeIndex];
+        int currentPrice = colorLock[carID].SmokePrice[SmokeColorIndex];
 
         if (currentPrice <= currentCoin)
         {
             int lastCoin = currentCoin - currentPrice;
             PlayerPrefs.SetInt("_coin", lastCoin);
-            colorLock[i].SmokeLock[SmokeIndex] = false;
-            colorLock[i].SmokeLockIndex = SmokeIndex;
-            colorLock[i].SetColorLock();
+            colorLock[carID].SmokeLock[SmokeColorIndex] = false;
+            colorLock[carID].SmokeLockIndex = SmokeColorIndex;
+            colorLock[carID].SetColorLock();
             var col = wheelSmokeSys.main;
-            col.startColor = color[SmokeIndex];
+            col.startColor = color[SmokeColorIndex];
             SmokeBuyBtn.SetActive(false);
 
         }
@@ -272,8 +272,8 @@ public class Customization : MonoBehaviour
         CarBuyBtn.SetActive(false);
         SmokeBuyBtn.SetActive(false);
         // Re-runs the preview for the last wheel index so the price text and buy button match this
-        // panel. On first open, WheelIndex defaults to 0.
-        SetWheelColor(WheelIndex);
+        // panel. On first open, WheelColorIndex defaults to 0.
+        SetWheelColor(WheelColorIndex);
     }
 
     /// <summary>
@@ -293,20 +293,20 @@ public class Customization : MonoBehaviour
     }
     
     /// <summary>
-    /// Reverts any unpurchased previews to the saved selections for car i. This relies on i having
-    /// been set by an earlier call in this session.
+    /// Reverts any unpurchased previews to the saved selections for car carID. This relies on carID
+    /// having been set by an earlier call in this session.
     /// </summary>
     public void CloseCustomization()
     {
         CustomizationMenu.SetActive(false);
-        CarColor[i].color = color[colorLock[i].CarLockIndex];
-        WheelColor[i].color = color[colorLock[i].WheelLockIndex];
+        CarColor[carID].color = color[colorLock[carID].CarLockIndex];
+        WheelColor[carID].color = color[colorLock[carID].WheelLockIndex];
         var col = wheelSmokeSys.main;
         var col1 = wheelSmokeLeftSys.main;
         var col2 = wheelSmokeRightSys.main;
-        col.startColor = color[colorLock[i].SmokeLockIndex];
-        col1.startColor = color[colorLock[i].SmokeLockIndex];
-        col2.startColor = color[colorLock[i].SmokeLockIndex];
+        col.startColor = color[colorLock[carID].SmokeLockIndex];
+        col1.startColor = color[colorLock[carID].SmokeLockIndex];
+        col2.startColor = color[colorLock[carID].SmokeLockIndex];
         MainMenu.SetActive(true);
         wheelSmokeLeftSys.Stop();
         wheelSmokeRightSys.Stop();
@@ -322,14 +322,14 @@ public class Customization : MonoBehaviour
     /// </summary>
     public void OpenParticlePanel()
     {
-        i = PlayerPrefs.GetInt("CurrentCarIndex");
-        wheelSmokeLeft.position = WheelLeft[i].position;
-        wheelSmokeRight.position = WheelRight[i].position;
+        carID = PlayerPrefs.GetInt("CurrentCarIndex");
+        wheelSmokeLeft.position = WheelLeft[carID].position;
+        wheelSmokeRight.position = WheelRight[carID].position;
 
         var col1 = wheelSmokeLeftSys.main;
         var col2 = wheelSmokeRightSys.main;
-        col1.startColor = color[colorLock[i].SmokeLockIndex];
-        col2.startColor = color[colorLock[i].SmokeLockIndex];
+        col1.startColor = color[colorLock[carID].SmokeLockIndex];
+        col2.startColor = color[colorLock[carID].SmokeLockIndex];
 
         wheelSmokeSys.Play();
         wheelSmokeLeftSys.Play();
@@ -351,8 +351,8 @@ public class Customization : MonoBehaviour
     {
         if (wheelSpin)
         {
-            WheelLeft[i].Rotate(400 * Time.deltaTime, 0, 0);
-            WheelRight[i].Rotate(400 * Time.deltaTime, 0, 0);
+            WheelLeft[carID].Rotate(400 * Time.deltaTime, 0, 0);
+            WheelRight[carID].Rotate(400 * Time.deltaTime, 0, 0);
         }
     }
 }
