@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// End-of-run summary and reward payout. j guards Finish so the summary is built only once, whether
-/// it is reached from the trigger or from the timer.
+/// End-of-run summary and reward payout. finishCount guards Finish so the summary is built only
+/// once, whether it is reached from the trigger or from the timer.
 /// </summary>
 public class finishPoint : MonoBehaviour
 {
@@ -16,7 +16,7 @@ public class finishPoint : MonoBehaviour
     
     int min;
     int sec;
-    int j;
+    int finishCount;
     String ToTimeString;
     bool x2bool;
 
@@ -40,9 +40,9 @@ public class finishPoint : MonoBehaviour
 
     public void Finish()
     {
-        if (j == 0)
+        if (finishCount == 0)
         {
-            j++;
+            finishCount++;
             FinishPanel.SetActive(true);
             // totalTimeFloat counts down, so this shows the time remaining rather than the time
             // elapsed.
@@ -119,9 +119,9 @@ public class finishPoint : MonoBehaviour
 
     void FloatToTime(float time)
     {
-        int timeee = Mathf.RoundToInt(time);
-        min = timeee / 60;
-        sec = timeee % 60;
+        int seconds = Mathf.RoundToInt(time);
+        min = seconds / 60;
+        sec = seconds % 60;
         ToTimeString = min.ToString("D2") + ":" + sec.ToString("D2");
     }
 }
