@@ -19,7 +19,7 @@ public class CoolDown : MonoBehaviour
     {
         // Disabling the EventSystem blocks UI input during the countdown.
         EventSys.SetActive(false);
-        StartCoroutine(OneSecond());
+        StartCoroutine(Countdown());
     }
 
     public void Gocdt()
@@ -29,7 +29,7 @@ public class CoolDown : MonoBehaviour
             StartCoroutine(GocdtIE());
         }
     }
-    IEnumerator OneSecond()
+    IEnumerator Countdown()
     {
         coolDownText.text = "3";
         // Realtime waits keep the countdown running when Time.timeScale is 0.
