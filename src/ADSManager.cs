@@ -6,7 +6,6 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class ADSManager : MonoBehaviour {
 	public PlayerPref pref;
-	bool turn=false;
 	// Use this for initialization
 	void Awake()
 	{

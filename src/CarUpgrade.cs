@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using static CarUpgrade;
 
 /// <summary>
 /// Shop screen for one car's upgrade packages. Package index order is fixed across the code: 0

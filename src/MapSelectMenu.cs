@@ -11,7 +11,6 @@ public class MapSelectMenu : MonoBehaviour {
 	public GameObject[] lockedObj;
 	public Button[] mapButton;
 	static int[] mapPrice = new int[] { 0, 5000, 10000, 15000, 25000, 50000, 75000, 100000};
-	int lml;
 
 	public GameObject loadingScreen;
 	public Slider slide;

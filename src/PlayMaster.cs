@@ -98,6 +98,4 @@ public class PlayMaster : MonoBehaviour
 	}
 
 	public RCC_CarControllerV3 rcc;
-
-	private int ControlID;
 }
