@@ -35,9 +35,9 @@ namespace UnityEngine
             }
             frame++;
             Time.unscaledDeltaTime = step;
-            Time.realtimeSinceStartup = (float)(clock += step);
+            clock += step;
             Time.deltaTime = step * Time.timeScale;
-            Time.time = (float)(gameClock += Time.deltaTime);
+            gameClock += Time.deltaTime;
             Wake();
             for (; fixedClock + Time.fixedDeltaTime <= gameClock + 1e-6; fixedClock += Time.fixedDeltaTime)
             {
@@ -72,11 +72,10 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>Takes an object and its children out of the scene, as a prefab to instantiate.</summary>
+        /// <summary>Takes an object out of the scene, as a prefab to instantiate.</summary>
         public static GameObject Prefab(GameObject go)
         {
             objects.Remove(go);
-            foreach (var child in go.transform.children) Prefab(child.gameObject);
             return go;
         }
 
@@ -92,24 +91,13 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject original, Transform parent)
         {
-            var copy = CloneTree(original);
-            copy.name = original.name + "(Clone)";
+            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
+            copy.SetActive(original.activeSelf);
+            foreach (var c in original.components)
+                if (!(c is Transform)) copy.components.Add(c.CloneFor(copy));
             copy.transform.parent = parent;
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localRotation = original.transform.localRotation;
-            return copy;
-        }
-
-        static GameObject CloneTree(GameObject original)
-        {
-            var copy = new GameObject(original.name) { tag = original.tag };
-            copy.SetActive(original.activeSelf);
-            copy.transform.localPosition = original.transform.localPosition;
-            copy.transform.localRotation = original.transform.localRotation;
-            foreach (var c in original.components)
-                if (!(c is Transform)) copy.components.Add(c.CloneFor(copy));
-            foreach (var child in original.transform.children)
-                CloneTree(child.gameObject).transform.parent = copy.transform;
             return copy;
         }
 
@@ -170,8 +158,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
     }
